@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FPSScript : MonoBehaviour
+{
+    void Awake()
+    {
+        Application.targetFrameRate = 60;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadNextLevel : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Application.LoadLevel(Application.loadedLevel + 1);
+	}
+}
