@@ -2,14 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum Machine1State
-{
-    First,
-    Second,
-    Third,
-    Final
-}
-
 public class Game1SceneManager : MonoBehaviour {
 	
 	private const int AMOUNT_OF_CORRECT_IMAGES = 25;

@@ -8,3 +8,8 @@ public enum SwipeDirection
 };
 
 public delegate void SwipeEventHandler(object sender, SwipeEventArgs args);
+
+public class SwipeEventArgs : System.EventArgs
+{
+	public SwipeDirection direction;
+}

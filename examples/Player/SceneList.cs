@@ -1,0 +1,34 @@
+// The Player's build list, as Unity's build settings would hold it: each scene's name and the code that builds it.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class SceneList
+{
+	public static void Register()
+	{
+		Engine.Scenes.Clear();
+		Add("Splash", MenuScenes.Splash);
+		Add("MainMenu", MenuScenes.MainMenu);
+		Add("new game 1", null);
+		Add("new game 2", null);
+		Add("new game 3", null);
+		Add("new game 4", null);
+		Add("new game 5", null);
+		Add("new game 6", null);
+		Add("new game 7", null);
+		Add("OldMainMenu", null);
+		Add("Game1", null);
+		Add("Game2", null);
+		Add("Game3", null);
+		Add("Game4", null);
+		Add("Game5", null);
+		Add("Game6", null);
+		Add("Ad", null);
+	}
+
+	static void Add(string name, Action build)
+	{
+		Engine.Scenes.Add(new KeyValuePair<string, Action>(name, build));
+	}
+}
