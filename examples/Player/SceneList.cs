@@ -17,14 +17,14 @@ public static class SceneList
 		Add("new game 5", null);
 		Add("new game 6", null);
 		Add("new game 7", null);
-		Add("OldMainMenu", null);
-		Add("Game1", null);
-		Add("Game2", null);
-		Add("Game3", null);
-		Add("Game4", null);
-		Add("Game5", null);
-		Add("Game6", null);
-		Add("Ad", null);
+		Add("OldMainMenu", LegacyScenes.OldMainMenu);
+		Add("Game1", LegacyScenes.Game1);
+		Add("Game2", LegacyScenes.Game2);
+		Add("Game3", LegacyScenes.Game3);
+		Add("Game4", LegacyScenes.Game4);
+		Add("Game5", LegacyScenes.Game5);
+		Add("Game6", LegacyScenes.Game6);
+		Add("Ad", LegacyScenes.Ad);
 	}
 
 	static void Add(string name, Action build)

@@ -1,4 +1,5 @@
-// Stand-in for Unity's engine (UnityEngine): WWW, a real HTTP GET run in the background (HttpClient, which honours http_proxy).
+// Stand-in for Unity's engine (UnityEngine): WWW, a real HTTP GET (HttpClient, which honours http_proxy).
+// The request is finished before the next frame, so game time (which never sleeps) always sees the answer.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -21,7 +22,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			Task.Run(Fetch);
+			Fetch().GetAwaiter().GetResult();
 		}
 
 		// Made on first use, so a test may set HttpClient.DefaultProxy before.
