@@ -152,6 +152,11 @@ public static class Host
 			UITexture texture = go.GetComponent<UITexture>();
 			if (texture != null && texture.material != null)
 				text.AppendFormat("  texture '{0}'", texture.material.mainTexture == null ? "" : texture.material.mainTexture.name);
+			Animation animation = go.GetComponent<Animation>();
+			if (animation != null)
+				foreach (AnimationState state in animation)
+					if (state.enabled)
+						text.AppendFormat("  playing '{0}'", state.name);
 			myButton label = go.GetComponent<myButton>();
 			if (label != null)
 				text.AppendFormat("  label '{0}'", label.text);

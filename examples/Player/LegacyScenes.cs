@@ -51,6 +51,7 @@ public static partial class LegacyScenes
 		game.sfl = Loaders(game, Build.Clip("game1 instructions", 3));
 		game._modelManager = Characters(cam);
 
+		// The machine's "Take 001" plays at speed 5 for 3 s, then stops: long enough not to end before.
 		Renderer machine = Build.Model("machine", null, 0, 4, 1);
 		Animation animation = machine.gameObject.AddComponent<Animation>();
 		animation.AddClip(new AnimationClip { name = "Take 001", length = 16 }, "Take 001");

@@ -1,4 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): renderers, audio sources timed in game time, and named animation states.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -95,7 +96,7 @@ namespace UnityEngine
 		public bool enabled;
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Behaviour, IEnumerable
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
@@ -123,6 +124,11 @@ namespace UnityEngine
 						return true;
 				return false;
 			}
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return states.Values.GetEnumerator();
 		}
 
 		public bool IsPlaying(string name)
