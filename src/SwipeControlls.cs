@@ -11,5 +11,4 @@ public delegate void SwipeEventHandler(object sender, SwipeEventArgs args);
 
 public class SwipeEventArgs : System.EventArgs
 {
-	public SwipeDirection direction;
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 // On the zeppelin sprite: after the zeppelin button it flies off, fades out and goes back to the menu.
 public class ZeppelinManager : MonoBehaviour {
 
-	public float flyTime = 1.5f;
-	public Vector3 flyVelocity = new Vector3(150, 400, 0);	// local units per second
+	private const float flyTime = 1.5f;
+	private Vector3 flyVelocity = new Vector3(150, 400, 0);	// local units per second
 
 	private bool _started = false;
 

@@ -9,22 +9,12 @@ public class iTween : MonoBehaviour
 	public enum EaseType
 	{
 		linear,
-		easeInQuad,
-		easeOutQuad,
-		easeInOutQuad,
-		easeInSine,
-		easeOutSine,
-		easeInOutSine,
-		easeInBack,
 		easeOutBack,
-		easeInOutBack,
 	}
 
 	public enum LoopType
 	{
 		none,
-		loop,
-		pingPong,
 	}
 
 	// One color being changed: a UISprite's or a Renderer's material.
@@ -40,7 +30,6 @@ public class iTween : MonoBehaviour
 	float time, delay, elapsed;
 	bool local, running, finished;
 	EaseType ease;
-	LoopType loop;
 	Vector3 from, to, applied;
 	List<Paint> paints = new List<Paint>();
 
@@ -59,7 +48,6 @@ public class iTween : MonoBehaviour
 	public static void RotateAdd(GameObject target, Hashtable args) { Launch(target, "RotateAdd", args); }
 	// amount in full turns
 	public static void RotateBy(GameObject target, Hashtable args) { Launch(target, "RotateBy", args); }
-	public static void ColorTo(GameObject target, Hashtable args) { Launch(target, "ColorTo", args); }
 	public static void ColorTo(GameObject target, Color color, float time) { Launch(target, "ColorTo", Hash("color", color, "time", time)); }
 	public static void FadeTo(GameObject target, Hashtable args) { Launch(target, "FadeTo", args); }
 	public static void FadeTo(GameObject target, float alpha, float time) { Launch(target, "FadeTo", Hash("alpha", alpha, "time", time)); }
@@ -74,7 +62,6 @@ public class iTween : MonoBehaviour
 		tween.delay = tween.Float("delay", 0f);
 		tween.local = tween.args["islocal"] is bool && (bool)tween.args["islocal"];
 		tween.ease = tween.Option("easetype", EaseType.linear);
-		tween.loop = tween.Option("looptype", LoopType.none);
 	}
 
 	float Float(string key, float otherwise)
@@ -127,9 +114,7 @@ public class iTween : MonoBehaviour
 		}
 		Apply(1f, true);
 		elapsed = 0f;
-		if (loop == LoopType.pingPong) Reverse();
-		else if (loop == LoopType.loop) applied = Vector3.zero;
-		else Finish();
+		Finish();
 	}
 
 	// Reads where the tween starts and where it goes, when it starts running.
@@ -251,26 +236,6 @@ public class iTween : MonoBehaviour
 		return d;
 	}
 
-	void Reverse()
-	{
-		if (method == "RotateAdd" || method == "RotateBy")
-		{
-			// Turns back by as much as it turned.
-			to = -to;
-			applied = Vector3.zero;
-			return;
-		}
-		Vector3 swap = from;
-		from = to;
-		to = swap;
-		foreach (Paint paint in paints)
-		{
-			Color c = paint.from;
-			paint.from = paint.to;
-			paint.to = c;
-		}
-	}
-
 	void Finish()
 	{
 		finished = true;
@@ -286,15 +251,7 @@ public class iTween : MonoBehaviour
 		const float back = 1.70158f;
 		switch (type)
 		{
-			case EaseType.easeInQuad: return t * t;
-			case EaseType.easeOutQuad: return t * (2f - t);
-			case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-			case EaseType.easeInSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-			case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-			case EaseType.easeInOutSine: return (1f - Mathf.Cos(t * Mathf.PI)) / 2f;
-			case EaseType.easeInBack: return t * t * ((back + 1f) * t - back);
 			case EaseType.easeOutBack: t -= 1f; return t * t * ((back + 1f) * t + back) + 1f;
-			case EaseType.easeInOutBack: return t < 0.5f ? Ease(EaseType.easeInBack, 2f * t) / 2f : 0.5f + Ease(EaseType.easeOutBack, 2f * t - 1f) / 2f;
 			default: return t;
 		}
 	}

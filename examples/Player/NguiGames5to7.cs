@@ -10,15 +10,9 @@ public static partial class NguiScenes
 	{
 		Stage<Game5SceneManager> stage = Common<Game5SceneManager>("GameManager");
 		Game5SceneManager game = stage.manager;
-		game.themeMusicPlayer = stage.music;
-		game.sfxPlayer = stage.sfx;
 		game.colorGameOpenSound = Build.Clip("color game open", 3);
 		game.wrongSound = Build.Clip("color wheel turn", 1);
 		game.rightSound = Build.Clip("color right", 2);
-		game.hippoSprite = stage.hippo;
-		game.girlSprite = stage.girl;
-		game.dogSprite = stage.dog;
-		game.zepplinSprite = stage.zeppelin;
 
 		// Images 1..24 but 9 (the manager skips it), each with one colour.
 		List<string> pictureNames = new List<string>();
@@ -73,16 +67,10 @@ public static partial class NguiScenes
 	{
 		Stage<Game6SceneManager> stage = Common<Game6SceneManager>("GameManager");
 		Game6SceneManager game = stage.manager;
-		game.themeMusicPlayer = stage.music;
-		game.sfxPlayer = stage.sfx;
 		game.wheelSpin = Build.Clip("wheel spin", 0.6f);
 		game.rightSound = Build.Clip("picture right", 2);
 		game.wrongSound = Build.Clip("picture wrong", 1.5f);
 		game.appearSound = Build.Clip("picture appear", 1);
-		game.hippoSprite = stage.hippo;
-		game.girlSprite = stage.girl;
-		game.dogSprite = stage.dog;
-		game.zepplinSprite = stage.zeppelin;
 		game.wheelCamera = stage.cam;
 
 		const int wheelLayer = 8;
@@ -131,18 +119,12 @@ public static partial class NguiScenes
 	{
 		Stage<Game7SceneManager> stage = Common<Game7SceneManager>("GameManager");
 		Game7SceneManager game = stage.manager;
-		game.themeMusicPlayer = stage.music;
-		game.sfxPlayer = stage.sfx;
 		game.rightSound = Build.Clip("machine right", 1.5f);
 		game.wrongSound = Build.Clip("machine wrong", 1);
 		game.gameOpenSound = Build.Clip("machine game open", 2.5f);
 		game.charactersCorrect = Build.Clip("characters correct", 2);
 		game.appearSound = Build.Clip("machine appear", 1);
 		game.rightSound2 = Build.Clip("machine right 2", 1.5f);
-		game.hippoSprite = stage.hippo;
-		game.girlSprite = stage.girl;
-		game.dogSprite = stage.dog;
-		game.zepplinSprite = stage.zeppelin;
 
 		UIAtlas atlas = Build.Atlas("Game7 Atlas", new[] { "choice on" }, Build.Frames("machine", 10));
 		UISprite machine = Build.Sprite("Machine", stage.root, atlas, "machine 001", 0, 170);

@@ -1,6 +1,5 @@
 // Scenes 2-8 of the build list, the NGUI games: what every game scene holds (camera, manager, music, characters, zeppelin).
 using System.Collections.Generic;
-using AnimationOrTween;
 using UnityEngine;
 
 public static partial class NguiScenes
@@ -47,6 +46,12 @@ public static partial class NguiScenes
 		stage.zeppelin.gameObject.AddComponent<ZeppelinManager>();
 		Build.Message(stage.zeppelin.gameObject, manager, "ZeppelinButton");
 		stage.music.Play();
+
+		// Every game's manager has these fields under the same names; a scene file wires them by name too.
+		foreach (KeyValuePair<string, object> field in new Dictionary<string, object> {
+			{ "hippoSprite", stage.hippo }, { "girlSprite", stage.girl }, { "dogSprite", stage.dog }, { "zepplinSprite", stage.zeppelin },
+			{ "sfxPlayer", stage.sfx }, { "themeMusicPlayer", stage.music } })
+			typeof(T).GetField(field.Key).SetValue(stage.manager, field.Value);
 		return stage;
 	}
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
 	}
 
 	// No pixels: a picture is known by its name.
@@ -19,8 +17,6 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -32,13 +28,6 @@ namespace UnityEngine
 		public Material()
 		{
 			color = Color.white;
-		}
-
-		public Material(Material source)
-		{
-			name = source.name;
-			mainTexture = source.mainTexture;
-			color = source.color;
 		}
 
 		public void SetColor(string propertyName, Color value)
@@ -88,11 +77,6 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			return Load(path, typeof(Object));
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
 		}
 
 		public static Object Load(string path, Type type)

@@ -78,12 +78,6 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			Object[] found = FindObjectsOfType(typeof(T));
-			return found.Length > 0 ? (T)found[0] : null;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -96,10 +90,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -108,8 +98,6 @@ namespace UnityEngine
 			components.Add(transform);
 			Engine.objects.Add(this);
 		}
-
-		public bool activeSelf { get { return activeSelfFlag; } }
 
 		public bool activeInHierarchy
 		{
@@ -124,7 +112,6 @@ namespace UnityEngine
 
 		public bool active
 		{
-			get { return activeInHierarchy; }
 			set { SetActive(value); }
 		}
 
@@ -182,20 +169,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T own = GetComponent<T>();
-			if (own != null)
-				return own;
-			foreach (Transform child in transform)
-			{
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null)
-					return found;
-			}
-			return default(T);
-		}
-
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			if (!activeInHierarchy)
@@ -206,11 +179,6 @@ namespace UnityEngine
 					received |= Engine.Invoke(mb, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Engine.Trace("error", "SendMessage " + methodName + " has no receiver on " + name);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
 		}
 
 		public static GameObject Find(string name)
@@ -227,31 +195,16 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return gameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return gameObject.GetComponents<T>();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			return gameObject.GetComponentInChildren<T>();
-		}
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			gameObject.SendMessage(methodName, value, options);
 		}
 
 		// Called by the engine once a frame for active objects (animations advance here).
@@ -265,11 +218,7 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -279,7 +228,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;

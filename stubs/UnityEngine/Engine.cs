@@ -393,13 +393,10 @@ namespace UnityEngine
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static string loadedLevelName { get { return Engine.loadedLevel < 0 ? "" : Engine.Scenes[Engine.loadedLevel].Key; } }
 
-		static int frameRate = -1;
 		public static int targetFrameRate
 		{
-			get { return frameRate; }
 			set
 			{
-				frameRate = value;
 				Engine.Trace("device", "targetFrameRate " + value);
 			}
 		}
@@ -435,7 +432,6 @@ namespace UnityEngine
 	{
 		public static float time { get { return Engine.time; } }
 		public static float deltaTime { get { return Engine.FrameTime; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Debug
@@ -443,16 +439,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Engine.Trace("log", message == null ? "Null" : message.ToString());
-		}
-
-		public static void LogWarning(object message)
-		{
-			Engine.Trace("warning", message == null ? "Null" : message.ToString());
-		}
-
-		public static void LogError(object message)
-		{
-			Engine.Trace("error", message == null ? "Null" : message.ToString());
 		}
 	}
 
@@ -470,11 +456,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return hostPosition; } }
 		public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
 		public static int touchCount { get { return currentTouches.Length; } }
-
-		public static Touch GetTouch(int index)
-		{
-			return currentTouches[index];
-		}
 
 		internal static void Clear()
 		{
@@ -496,7 +477,6 @@ namespace UnityEngine
 			else
 			{
 				Touch touch = new Touch();
-				touch.fingerId = 0;
 				touch.position = hostPosition;
 				touch.deltaPosition = wasDown ? hostPosition - lastPosition : Vector2.zero;
 				if (isDown && !wasDown)

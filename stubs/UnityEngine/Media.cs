@@ -6,13 +6,11 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material[] materials = { new Material() };
 
 		public Material material
 		{
 			get { return materials[0]; }
-			set { materials[0] = value; }
 		}
 	}
 
@@ -100,7 +98,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		bool autoStarted;
 
 		public AnimationState this[string name]
@@ -167,7 +164,7 @@ namespace UnityEngine
 		{
 			if (!enabled)
 				return;
-			if (!autoStarted && playAutomatically)
+			if (!autoStarted)
 				Play();
 			autoStarted = true;
 			foreach (AnimationState s in states.Values)

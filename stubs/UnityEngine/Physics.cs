@@ -8,15 +8,8 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5;
 		public float fieldOfView = 60;
-		public bool orthographic = true;
-		public Rect rect = new Rect(0, 0, 1, 1);
-		float? fixedAspect;
-
-		public float aspect
-		{
-			get { return fixedAspect ?? (float)Screen.width / Screen.height; }
-			set { fixedAspect = value; }
-		}
+		public Rect rect = new Rect { width = 1, height = 1 };
+		public float aspect;
 
 		public static Camera main
 		{
@@ -67,16 +60,15 @@ namespace UnityEngine
 		}
 	}
 
-	// An axis-aligned box in world space: the object's position plus center, sized by the object's scale.
+	// An axis-aligned box in world space: the object's position, sized by the object's scale.
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = new Vector3(1, 1, 1);
 
 		internal override bool Intersect(Ray ray, out float distance)
 		{
 			Vector3 scale = transform.lossyScale;
-			Vector3 mid = transform.position + Vector3.Scale(center, scale);
+			Vector3 mid = transform.position;
 			Vector3 half = Vector3.Scale(size, scale) * 0.5f;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			distance = 0;
@@ -110,18 +102,12 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public struct LayerMask
 	{
 		public int value;
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.value;
-		}
 
 		public static implicit operator LayerMask(int value)
 		{
@@ -142,7 +128,7 @@ namespace UnityEngine
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
 					continue;
 				if (c.Intersect(ray, out float d) && d <= distance)
-					hits.Add(new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d });
+					hits.Add(new RaycastHit { collider = c, distance = d });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();

@@ -24,18 +24,6 @@ namespace UnityEngine
 			Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string value = Get(key, "float");
-			float result;
-			return value != null && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			string value = Get(key, "string");
@@ -45,22 +33,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value)
 		{
 			Set(key, "string", value ?? "");
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Prefs().ContainsKey(key);
-		}
-
-		public static void DeleteAll()
-		{
-			Prefs().Clear();
-			Write();
-		}
-
-		// Every Set is written at once; nothing is left to save.
-		public static void Save()
-		{
 		}
 
 		static string Get(string key, string type)

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World = 0,
-		Self = 1
-	}
-
 	public class Transform : Component, IEnumerable
 	{
 		readonly List<Transform> children = new List<Transform>();
@@ -22,7 +16,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parentTransform; }
-			set { SetParent(value, true); }
 		}
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
@@ -122,10 +115,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, point);
@@ -144,32 +133,15 @@ namespace UnityEngine
 			return b == 0 ? 0 : a / b;
 		}
 
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
 		public Vector3 InverseTransformDirection(Vector3 direction)
 		{
 			return Quaternion.Inverse(rotation) * direction;
 		}
 
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+		public void Rotate(Vector3 eulers)
 		{
 			Quaternion turn = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * turn;
-			else
-				rotation = turn * rotation;
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			Quaternion turn = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * turn;
-			else
-				rotation = turn * rotation;
+			localRotation = localRotation * turn;
 		}
 
 		// Turns about an axis given in local space by an angle in radians.
