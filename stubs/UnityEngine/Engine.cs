@@ -150,13 +150,13 @@ namespace UnityEngine
 		internal static void StopCoroutinesIn(GameObject go)
 		{
 			foreach (Coroutine c in coroutines)
-				if (c.owner.gameObject == go || c.owner.transform.root != c.owner.transform && IsBelow(c.owner.transform, go.transform))
+				if (IsSelfOrBelow(c.owner.transform, go.transform))
 					c.done = true;
 		}
 
-		static bool IsBelow(Transform t, Transform ancestor)
+		static bool IsSelfOrBelow(Transform t, Transform ancestor)
 		{
-			for (Transform p = t.parent; p != null; p = p.parent)
+			for (Transform p = t; p != null; p = p.parent)
 				if (p == ancestor)
 					return true;
 			return false;
