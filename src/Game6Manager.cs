@@ -283,7 +283,7 @@ public class Game6Manager : MonoBehaviour
         for (int i = 0; i < texs.Length; i++)
             texs[i] = (Texture)Resources.Load("pics/game6/" + folder + "/" + (i + 1));
         choise = UnityEngine.Random.Range(1, 7);
-        match.material.mainTexture = texs[0];
+        match.materials[1].mainTexture = texs[0];
         ChoiseAreMade();
 
         rotateModel = new Hashtable();

@@ -148,7 +148,11 @@ public static class Host
 				text.AppendFormat(CultureInfo.InvariantCulture, "  sprite '{0}' alpha {1:0.##}", sprite.spriteName, sprite.alpha);
 			Renderer renderer = go.GetComponent<Renderer>();
 			if (renderer != null)
-				text.AppendFormat(CultureInfo.InvariantCulture, "  texture '{0}' alpha {1:0.##}", renderer.material.mainTexture == null ? "" : renderer.material.mainTexture.name, renderer.material.color.a);
+			{
+				// The last material holds the picture (a framed picture is the second one).
+				Material shown = renderer.materials[renderer.materials.Length - 1];
+				text.AppendFormat(CultureInfo.InvariantCulture, "  texture '{0}' alpha {1:0.##}", shown.mainTexture == null ? "" : shown.mainTexture.name, shown.color.a);
+			}
 			UITexture texture = go.GetComponent<UITexture>();
 			if (texture != null && texture.material != null)
 				text.AppendFormat("  texture '{0}'", texture.material.mainTexture == null ? "" : texture.material.mainTexture.name);

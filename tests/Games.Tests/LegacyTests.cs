@@ -1,3 +1,4 @@
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -112,18 +113,35 @@ public class LegacyTests
 	[Fact]
 	public void Game6TurningTheWheelToTheMatchWinsAndThePicturesHangUpright()
 	{
-		Start("Game6");
-		Play.Do("wait 3");
-		int right = Field("choise");
-		Play.Do("tap p" + (right % 6 + 1), "wait 2");
-		Assert.Equal(1, failures);
-		Assert.NotEqual(Vector3.zero, GameObject.Find("BigWheel").transform.eulerAngles);
-		for (int i = 1; i <= 6; i++)
-			Assert.Equal(Vector3.zero, GameObject.Find("p" + i).transform.eulerAngles);
-		Play.Do("drag p" + right + " niddle", "wait 3");
-		Assert.Equal(1, successes);
-		Assert.Equal(2, staticsManager.game6Levels);
-		Play.NoErrors();
+		// Each level's picture to match: a blank picture in a Resources folder of the test's own.
+		string before = Engine.ResourcesPath;
+		string resources = Path.Combine(Path.GetTempPath(), "games-tests-game6");
+		foreach (string level in new[] { "1", "2" })
+		{
+			Directory.CreateDirectory(Path.Combine(resources, "pics", "game6", level));
+			File.Copy(Path.Combine(before, "game7", "choices", "1.png"), Path.Combine(resources, "pics", "game6", level, "1.png"), true);
+		}
+		Engine.ResourcesPath = resources;
+		try
+		{
+			Start("Game6");
+			Play.Do("wait 3");
+			int right = Field("choise");
+			Play.Do("tap p" + (right % 6 + 1), "wait 2");
+			Assert.Equal(1, failures);
+			Assert.NotEqual(Vector3.zero, GameObject.Find("BigWheel").transform.eulerAngles);
+			for (int i = 1; i <= 6; i++)
+				Assert.Equal(Vector3.zero, GameObject.Find("p" + i).transform.eulerAngles);
+			Play.Do("drag p" + right + " niddle", "wait 3");
+			Assert.Equal(1, successes);
+			Assert.Equal(2, staticsManager.game6Levels);
+			Assert.Same(Resources.Load("pics/game6/2/1"), Play.Find<Renderer>("match").materials[1].mainTexture);
+			Play.NoErrors();
+		}
+		finally
+		{
+			Engine.ResourcesPath = before;
+		}
 	}
 
 	[Fact]
