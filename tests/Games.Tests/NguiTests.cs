@@ -152,6 +152,12 @@ public class NguiTests
 		int group = (int)typeof(Game7SceneManager).GetField("_currGroup", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
 		string[] choices = { "Choice1", "Choice2", "Choice3", "Choice4" };
 		string right = choices.First(c => Texture(c) == group.ToString());
+		Play.Trace.Clear();
+		Play.Do("tap PlaySoundButton");
+		Assert.True(Play.Traced("[sound] " + group));
+		Assert.Equal("play button on", Texture("PlaySoundButton"));
+		Play.Do("wait 0.6");
+		Assert.Equal("play button off", Texture("PlaySoundButton"));
 		Play.Do("tap " + choices.First(c => c != right));
 		Sad();
 		Play.Do("wait 1", "tap " + right, "wait 8.1");
