@@ -159,6 +159,7 @@ public class BabyAdsManager : MonoBehaviour {
 				Debug.Log("Error generating Image-Link Collection from XML Document");
 			}
 			
+			if(dom.ChildNodes.Count > 0)
 			foreach(XmlNode node in dom.ChildNodes[0].ChildNodes)
 			{
                 

@@ -276,7 +276,7 @@ public class Game3SceneManager : MonoBehaviour {
 			Debug.Log("Both wheels are correct");
 			StartCoroutine("RestartLevel");
 		} else {
-			inputEnabled = true;
+			inputEnabled = !pressedZeppelin;
 		}
 	}
 	
@@ -321,9 +321,9 @@ public class Game3SceneManager : MonoBehaviour {
 		float closestDistance = 10000f;
 		Vector3 closestAngle = Vector3.zero;
 		for(int i = 0; i < snapAngles.Length; i++) {
-			if((snapAngles[i] - angles).magnitude < closestDistance) {
+			if(Quaternion.Angle(Quaternion.Euler(snapAngles[i]), Quaternion.Euler(angles)) < closestDistance) {
 				closestAngle = snapAngles[i];
-				closestDistance = (snapAngles[i] - angles).magnitude;
+				closestDistance = Quaternion.Angle(Quaternion.Euler(snapAngles[i]), Quaternion.Euler(angles));
 			}
 		}
 		
@@ -421,6 +421,6 @@ public class Game3SceneManager : MonoBehaviour {
 	}
 	
 	private void EnableInput() {
-		inputEnabled = true;
+		inputEnabled = !pressedZeppelin;
 	}
 }

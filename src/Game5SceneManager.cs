@@ -505,6 +505,10 @@ public class Game5SceneManager : MonoBehaviour
 		sfxPlayer.PlayOneShot(Resources.Load("CharactersSFX/characters correct", typeof(AudioClip)) as AudioClip);
 		sfxPlayer.PlayOneShot(rightSound);
 		SpinWheelStart();
+		while(GetComponent<AudioSource>().isPlaying)
+		{
+			yield return 0;
+		}
 		
 		AudioClip objectClip = Resources.Load("sfx/eng/feedback/correct/" + UnityEngine.Random.Range(1,10), typeof(AudioClip)) as AudioClip;
 		GetComponent<AudioSource>().clip =  objectClip;

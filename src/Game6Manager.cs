@@ -141,7 +141,7 @@ public class Game6Manager : MonoBehaviour
             Transform p = GameObject.Find(btnName).transform;
             StartCoroutine(AddRotation(p, 6));
         }
-        else if (btnName.CompareTo("btnMachine") == 0)
+        else if (btnName.CompareTo("btnMachine") == 0 && ButtonsGUIManager.canReadTouches)
         {
             StartCoroutine("AddOneRotation");
         }

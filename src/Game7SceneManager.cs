@@ -345,10 +345,10 @@ public class Game7SceneManager : MonoBehaviour
 	
 	private int GetRandomImageNumber (int[] exclude)
 	{
-		int randomNumber = Random.Range (1, AMOUNT_OF_GROUPS);
+		int randomNumber = Random.Range (1, AMOUNT_OF_GROUPS + 1);
 		while(isNumberWithinArray(randomNumber, exclude))
 		{
-			randomNumber = Random.Range (1, AMOUNT_OF_GROUPS);
+			randomNumber = Random.Range (1, AMOUNT_OF_GROUPS + 1);
 		}
 		return randomNumber;
 	}

@@ -125,7 +125,9 @@ public class LegacyTests
 		try
 		{
 			Start("Game6");
-			Play.Do("wait 3");
+			// The machine button waits for the instructions like the pictures do.
+			Play.Do("tap btnMachine", "wait 3");
+			Assert.Equal(0, successes + failures);
 			int right = Field("choise");
 			Play.Do("tap p" + (right % 6 + 1), "wait 2");
 			Assert.Equal(1, failures);

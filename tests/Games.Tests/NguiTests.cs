@@ -91,7 +91,9 @@ public class NguiTests
 		Play.Start("new game 3");
 		Play.Do("wait 4.5", "drag Wheel3 " + Turn("Wheel3", false));
 		Sad();
-		Play.Do("wait 2", "drag Wheel1 " + Turn("Wheel1", true), "wait 2", "drag Wheel3 " + Turn("Wheel3", true), "wait 0.5");
+		// Wheel1 let go a little past zero snaps back to the right picture at 340.
+		Play.Find<Transform>("Wheel1").localEulerAngles = new Vector3(88, 0, 0);
+		Play.Do("wait 2", "drag Wheel1 wheel1 -90", "wait 2", "drag Wheel3 " + Turn("Wheel3", true), "wait 0.5");
 		Assert.True(Play.Traced("[log] Both wheels are correct"));
 		Play.NoErrors();
 	}
