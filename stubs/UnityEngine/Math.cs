@@ -180,7 +180,7 @@ namespace UnityEngine
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
 		// The angle in degrees of the turn from one rotation to the other.
-		public static float Angle(Quaternion a, Quaternion b) { return (float)(2 * Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1)) * 180 / Math.PI); }
+		public static float Angle(Quaternion a, Quaternion b) { return (float)(2 * Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1))) * Mathf.Rad2Deg; }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
