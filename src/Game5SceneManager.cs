@@ -60,12 +60,12 @@ public class Game5SceneManager : MonoBehaviour
 		
 		// and randomize it
 		int temp;
-		int newArray;
+		int randomIndex;
 		for ( int i = 0; i < _randomizedImagesArray.Length; i++ ) {
 			temp = _randomizedImagesArray[i];
-			newArray = UnityEngine.Random.Range( 0, _randomizedImagesArray.Length );
-			_randomizedImagesArray[i] = _randomizedImagesArray[ newArray ];     
-			_randomizedImagesArray[ newArray ] = temp;
+			randomIndex = UnityEngine.Random.Range( 0, _randomizedImagesArray.Length );
+			_randomizedImagesArray[i] = _randomizedImagesArray[ randomIndex ];     
+			_randomizedImagesArray[ randomIndex ] = temp;
 		}
 		
 		// log out the randomized values

@@ -84,22 +84,22 @@ public class RotateAround : MonoBehaviour {
 		{
 			wheelPos.Add(i);
 		}
-		int I = 0;
+		int initialPos = 0;
 
 		if(transform.name.Contains("01"))
 		{
-			I = _game3Manager.ran1;
+			initialPos = _game3Manager.ran1;
 		}
 		else if(transform.name.Contains("03"))
 		{
-			I = _game3Manager.ran2;
+			initialPos = _game3Manager.ran2;
 		}
 
 		for(int i = 1 ; i <= wheelPos.Capacity ; i++)
 		{
-			if(i == I)
+			if(i == initialPos)
 			{
-				wheelPos.Remove(I);
+				wheelPos.Remove(initialPos);
 			}
 		}
 	}
@@ -111,22 +111,22 @@ public class RotateAround : MonoBehaviour {
 		{
 			wheelPos.Add(i);
 		}
-		int I = 0;
+		int initialPos = 0;
 		
 		if(transform.name.Contains("01"))
 		{
-			I = _game3Manager.ran1;
+			initialPos = _game3Manager.ran1;
 		}
 		else if(transform.name.Contains("03"))
 		{
-			I = _game3Manager.ran2;
+			initialPos = _game3Manager.ran2;
 		}
 		
 		for(int i = 1 ; i <= wheelPos.Capacity ; i++)
 		{
-			if(i == I)
+			if(i == initialPos)
 			{
-				wheelPos.Remove(I);
+				wheelPos.Remove(initialPos);
 			}
 		}
 	}
