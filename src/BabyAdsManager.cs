@@ -37,7 +37,7 @@ public class BabyAdsManager : MonoBehaviour {
     {
         get
         {
-            return PlayerPrefs.GetInt("GAME_7_NEW",1) ==1 ? true : false;
+            return PlayerPrefs.GetInt("GAME_7_NEW",1) ==1;
         }
         set
         {
@@ -165,7 +165,7 @@ public class BabyAdsManager : MonoBehaviour {
                 
 				try
 				{
-                    Debug.Log(node.Name.ToString());
+                    Debug.Log(node.Name);
 
 
                     if(node != null)
@@ -207,7 +207,7 @@ public class BabyAdsManager : MonoBehaviour {
 	
 	IEnumerator SetAdRoutine(ImageLinkPair imageLinkPair, Material mat)
 	{
-		if(imageLinkPair.imageURL != null && imageLinkPair.imageURL != string.Empty && imageLinkPair.imageURL != string.Empty)
+		if(imageLinkPair.imageURL != null && imageLinkPair.imageURL != string.Empty)
 		{
 			WWW www = new WWW(imageLinkPair.imageURL);
 			while(!www.isDone)

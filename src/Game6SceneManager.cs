@@ -462,7 +462,7 @@ public class Game6SceneManager : MonoBehaviour
         
         _currGroup = GetNextRandomizedGroup();
 
-        match.GetComponent<Renderer>().material.mainTexture = Resources.Load("game6/" + _currGroup.ToString() + "/" + (1).ToString(), typeof(Texture2D)) as Texture2D;
+        match.GetComponent<Renderer>().material.mainTexture = Resources.Load("game6/" + _currGroup.ToString() + "/1", typeof(Texture2D)) as Texture2D;
         for(int i = 0; i < items.Length; i++)
             items[i].GetComponent<Renderer>().material.mainTexture = Resources.Load("game6/" + _currGroup.ToString() + "/" + (i + 2).ToString(), typeof(Texture2D)) as Texture2D;
         
@@ -539,10 +539,9 @@ public class Game6SceneManager : MonoBehaviour
 
     private IEnumerator WheelSpinSoundRoutine(float timer)
     {
-        float tempTimer = timer;
-        while(tempTimer > 0.0f)
+        while(timer > 0.0f)
         {
-            tempTimer -= 0.8f;
+            timer -= 0.8f;
             sfxPlayer.PlayOneShot(wheelSpin);
             yield return new WaitForSeconds(0.6f);
         }
@@ -604,7 +603,7 @@ public class Game6SceneManager : MonoBehaviour
 
     public void FadeInMatchPic(GameObject o)
     {
-        o.GetComponent<Renderer>().material.mainTexture = Resources.Load("game6/" + _currGroup.ToString() + "/" + (1).ToString(), typeof(Texture2D)) as Texture2D;
+        o.GetComponent<Renderer>().material.mainTexture = Resources.Load("game6/" + _currGroup.ToString() + "/1", typeof(Texture2D)) as Texture2D;
         iTween.FadeTo(o, iTween.Hash("alpha", 1, "time", 1.0f));
         sfxPlayer.GetComponent<AudioSource>().PlayOneShot(appearSound);
     }

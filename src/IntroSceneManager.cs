@@ -47,8 +47,8 @@ public class IntroSceneManager : MonoBehaviour
 			{
 				quitButton.active = true;
 				doOnce = false;
-				int num = UnityEngine.Random.Range(1, 10);
-				for (int i = 0; i < num; ++i)
+				int adsToSkip = UnityEngine.Random.Range(1, 10);
+				for (int i = 0; i < adsToSkip; ++i)
 				{
 					BabyAdsManager.instance.GetNextAd();
 				}	
@@ -61,7 +61,7 @@ public class IntroSceneManager : MonoBehaviour
 				if(hit.collider == GetComponent<Collider>())
 				{
 					Debug.Log("pressed pic");
-					if(BabyAdsManager.instance.currentAd.linkURL != null && BabyAdsManager.instance.currentAd.linkURL != string.Empty && BabyAdsManager.instance.currentAd.linkURL != string.Empty)
+					if(BabyAdsManager.instance.currentAd.linkURL != null && BabyAdsManager.instance.currentAd.linkURL != string.Empty)
 					{
 						Application.OpenURL(BabyAdsManager.instance.currentAd.linkURL);
 					}

@@ -35,7 +35,6 @@ public class MenuCircleScript : MonoBehaviour
 			tempBackgroundSprite.depth = -i;
 			UISprite tempStageSprite = transformsToSort[i].FindChild("Stage").GetComponent<UISprite>();
 			tempStageSprite.depth = -i - 1;
-			float distance = (transformsToSort[i].position  - Camera.main.transform.position).magnitude;
 		}
 	}
 	private void RotateCircle()

@@ -10,8 +10,7 @@ public class XMLUtil : MonoBehaviour {
 
 	void LoadLang()
 	{
-		TextAsset langs = new TextAsset();
-		langs = (TextAsset)Resources.Load("xmls/langs"); 
+		TextAsset langs = (TextAsset)Resources.Load("xmls/langs"); 
 		XmlDocument xmlDoc = new XmlDocument(); 
 		xmlDoc.LoadXml(langs.text);
 
@@ -23,9 +22,9 @@ public class XMLUtil : MonoBehaviour {
 			{
 				for(int i = 0; i < node.ChildNodes.Count; i++)
 				{
-					if(GameObject.Find(node.ChildNodes[i].Name.ToString()) != null)
+					if(GameObject.Find(node.ChildNodes[i].Name) != null)
 					{
-						GameObject g = GameObject.Find(node.ChildNodes[i].Name.ToString());
+						GameObject g = GameObject.Find(node.ChildNodes[i].Name);
 
 						if(g.GetComponent<myButton>() != null && node.ChildNodes[i].ChildNodes.Count != 0)
 						{

@@ -39,12 +39,7 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public string text { get; set; }
-
-		public TextAsset()
-		{
-			text = "";
-		}
+		public string text { get; private set; }
 
 		public TextAsset(string text)
 		{
