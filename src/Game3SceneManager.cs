@@ -127,10 +127,10 @@ public class Game3SceneManager : MonoBehaviour {
 				}
 				
 				if(isWheel1Grabbed) {
-					wheels[0].transform.RotateAroundLocal(Vector3.right, -(_previousYPos = (Input.touches[0].position.y - _previousYPos)) / 100);
+					wheels[0].transform.RotateAroundLocal(Vector3.right, -(Input.touches[0].position.y - _previousYPos) / 100);
 					_previousYPos = Input.touches[0].position.y;
 				} else if(isWheel3Grabbed) {
-					wheels[2].transform.RotateAroundLocal(Vector3.right, -(_previousYPos = (Input.touches[0].position.y - _previousYPos)) / 100);
+					wheels[2].transform.RotateAroundLocal(Vector3.right, -(Input.touches[0].position.y - _previousYPos) / 100);
 					_previousYPos = Input.touches[0].position.y;
 				}
 			}
@@ -241,11 +241,11 @@ public class Game3SceneManager : MonoBehaviour {
 	}
 	
 	private void AfterSnapCheckIfCorrect(GameObject wheel) {
-		float upper = 325f;
-		float lower = 355f;
+		float lower = 325f;
+		float upper = 355f;
 		float x = wheel.transform.localEulerAngles.x;
 		bool isCorrect = false;
-		if(x > upper && x < lower) {
+		if(x > lower && x < upper) {
 			Debug.Log("Correct");
 			if(wheel == wheels[0]) {
 				isWheel1Correct = true;
